@@ -55,12 +55,12 @@ namespace justtest
 
                         if (tp.Position.Y > 100)
                         {
-                            txtP1Score.Text = "" + mNP1Score++;
+                            txtP1Score.Text = "" + ++mNP1Score;
                         }
                     }
                     else
                     {//down
-                        txtP2Score.Text = "" + mNP2Score++;
+                        txtP2Score.Text = "" + ++mNP2Score;
                     }
                 }
             }

@@ -41,26 +41,30 @@ namespace justtest.Tests
             phone.Do("tap 240 300");
             Assert.Contains("txtP1Score", Show(phone));
             phone.Do("click btnStart");
-            Assert.Contains("txtP1Score 3", Show(phone));
-            Assert.Contains("txtP2Score 3", Show(phone));
+            string[] shown = Show(phone);
+            Assert.Contains("txtP1Score 3", shown);
+            Assert.Contains("txtP2Score 3", shown);
 
             WaitFor(phone, "txtP1Score 0");
             Do(phone, "tap 240 300", "tap 240 300", "tap 240 300", "tap 240 700", "tap 240 50");
-            Assert.Contains("txtP1Score 3", Show(phone));
-            Assert.Contains("txtP2Score 1", Show(phone));
+            shown = Show(phone);
+            Assert.Contains("txtP1Score 3", shown);
+            Assert.Contains("txtP2Score 1", shown);
 
             WaitFor(phone, "panelStart");
-            Assert.Contains("txtP1Score ^_^", Show(phone));
-            Assert.Contains("txtP2Score 1", Show(phone));
-            Assert.Contains("btnStart Start!", Show(phone));
+            shown = Show(phone);
+            Assert.Contains("txtP1Score ^_^", shown);
+            Assert.Contains("txtP2Score 1", shown);
+            Assert.Contains("btnStart Start!", shown);
 
             // A second round, on the borders: Y 500 counts for player 2, Y 101 for player 1, Y 100 for nobody.
             phone.Do("click btnStart");
             WaitFor(phone, "txtP1Score 0");
             Do(phone, "tap 240 500", "tap 240 101", "tap 240 100");
             WaitFor(phone, "panelStart");
-            Assert.Contains("txtP1Score ^_^", Show(phone));
-            Assert.Contains("txtP2Score ^_^", Show(phone));
+            shown = Show(phone);
+            Assert.Contains("txtP1Score ^_^", shown);
+            Assert.Contains("txtP2Score ^_^", shown);
         }
 
         private static string[] Show(Phone phone)

@@ -49,6 +49,11 @@ namespace justtest.Tests
                 Expect("PageA in -", "MainPage out");
                 Assert.Equal(0, manager.GetPageCount());
                 Assert.Single(manager.basePageList);
+
+                int failedArgId = int.Parse(PageManager.PutArg(null)) + 1;
+                Assert.Throws<UriFormatException>(() => Current(frame).GoToPage("http://example.com/PageA.xaml", new object[] { "c" }));
+                Assert.Null(PageManager.GetArgOnce(failedArgId.ToString()));
+                Assert.IsType<PageA>(frame.Content);
             });
         }
 

@@ -45,7 +45,8 @@ namespace GaltaVik.UI.Util
 
         /// <summary>
         /// The arguments are stored in PageManager, and only their id goes in the URL. The url must
-        /// not already hold a query string, because a second "?" is appended.
+        /// not already hold a query string, because a second "?" is appended. If navigation throws,
+        /// the argument is dropped and the exception is passed on to the caller.
         /// </summary>
         public void GoToPage(string url, object[] arg, bool isRemoveMe = false)
         {
@@ -63,6 +64,8 @@ namespace GaltaVik.UI.Util
             }
             catch (Exception e)
             {
+                PageManager.GetArgOnce(argId);
+                throw;
              }
          }
 

@@ -48,10 +48,7 @@ namespace justtest
             // resource lookups.
             string name = System.Globalization.CultureInfo.CurrentUICulture.ToString();
 
-            
-            string cur = name;
-            CultureInfo temple = new CultureInfo(cur);
-            strings.Culture = temple;
+            strings.Culture = new CultureInfo(name);
 
             // The wrapper is filled only after the culture is set, so its first values already use
             // that culture.

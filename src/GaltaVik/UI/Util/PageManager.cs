@@ -171,11 +171,11 @@ namespace GaltaVik.UI.Util
         public void PopAllPages(bool IsRemoveBackEntry = true)
         {
             // The count is taken before the loop, because each removal shrinks BackStack.
-            int num1 = mRootFrame.BackStack.Count();
+            int backEntryCount = mRootFrame.BackStack.Count();
 
             if (IsRemoveBackEntry)
             {
-                for (int i = 0; i < num1; i++)
+                for (int i = 0; i < backEntryCount; i++)
                 {
                     mRootFrame.RemoveBackEntry();
                 }

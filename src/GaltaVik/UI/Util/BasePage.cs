@@ -72,7 +72,7 @@ namespace GaltaVik.UI.Util
 
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
-            PageManager mgr = PageManager.getInstance();
+            PageManager.getInstance();
             
             base.OnNavigatedTo(e);
 
